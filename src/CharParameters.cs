@@ -210,6 +210,7 @@ public class CharParameters : MonoBehaviour
 		if (tpc)
         {
             tpc.staminaParam = max_stamina;
+            tpc.staminaMaxParam = max_stamina;
             tpc.strangthParam = max_strangth;
             tpc.m_AnimSpeedMultiplier = max_speed;
         }

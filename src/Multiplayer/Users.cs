@@ -1,0 +1,7 @@
+namespace Multiplayer
+{
+    public static class Users
+    {
+        public static int ScoreRealUser;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace UnityStandardAssets.Characters.ThirdPerson
+{
+    /// <summary>
+    /// Marks the character the player controls.
+    /// </summary>
+    public class ThirdPersonUserControl : MonoBehaviour
+    {
+    }
+}
