@@ -36,6 +36,7 @@ public class ChangeCharacter : MonoBehaviour
     {
         var p = SelectCharacter.Instance.GetCurrentChar();
         currentCharTransform = Instantiate(p.prefab, SpawnChar.transform.position, SpawnChar.rotation);
+        index = SelectCharacter.Instance.characters.IndexOf(p);
 	    CameraFollowChar.inst.target = null;
         MainCharacter.StaticParams.SetCharID(index);
 	    if (ChangeChar != null)
@@ -56,6 +57,7 @@ public class ChangeCharacter : MonoBehaviour
 	    SelectCharacter.Instance.CurrentCharacter = p.id;
         Destroy(currentCharTransform.gameObject);
         currentCharTransform = Instantiate(p.prefab, newTransform.position, newTransform.rotation);
+        index = i;
         CameraFollowChar.inst.target = null;
         MainCharacter.StaticParams.SetCharID(index);
         if (ChangeChar != null)

@@ -236,6 +236,11 @@ public class CharParameters : MonoBehaviour
 		SaveParams();
 	}
 
+	void OnDestroy()
+	{
+		AchievementsManager.OnLevelUp -= AchievementsManager_OnLevelUp;
+	}
+
 	void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.O))

@@ -2,9 +2,12 @@ using UnityEngine;
 
 public class EnablesSuperGun : MonoBehaviour
 {
+    UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter character;
+
     void Start()
     {
-        CharParameters.inst.gameObject.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().NextWeapon();
+        character = CharParameters.inst.gameObject.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>();
+        character.NextWeapon();
     }
 
     void OnDisable()
@@ -12,12 +15,13 @@ public class EnablesSuperGun : MonoBehaviour
     }
 
     /// <summary>
-    /// NextWeapon runs a second time to undo the switch made in Start, so both calls must stay
-    /// paired.
+    /// NextWeapon runs a second time to undo the switch made in Start on the same character, if
+    /// it still lives, so both calls must stay paired.
     /// </summary>
     void OnDestroy()
     {
-        CharParameters.inst.gameObject.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().NextWeapon();
+        if (character)
+            character.NextWeapon();
     }
 
 }

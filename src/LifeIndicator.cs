@@ -13,6 +13,10 @@ public class LifeIndicator : MonoBehaviour {
 		ChangeCharacter.ChangeChar += ChangeCharacter_ChangeChar;
 	}
 
+	void OnDestroy () {
+		ChangeCharacter.ChangeChar -= ChangeCharacter_ChangeChar;
+	}
+
 	void ChangeCharacter_ChangeChar ()
 	{
 		cl = null;

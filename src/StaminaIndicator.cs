@@ -14,6 +14,10 @@ public class StaminaIndicator : MonoBehaviour {
 		ChangeCharacter.ChangeChar += ChangeCharacter_ChangeChar;
 	}
 	
+	void OnDestroy () {
+		ChangeCharacter.ChangeChar -= ChangeCharacter_ChangeChar;
+	}
+
 	void ChangeCharacter_ChangeChar ()
 	{
 		cl = null;

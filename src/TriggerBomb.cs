@@ -16,7 +16,9 @@ public class TriggerBomb : MonoBehaviour {
 	}
 	void OnTriggerEnter (Collider c) {
 		if (c.GetComponent<ThirdPersonUserControl> () && c.GetComponent<ThirdPersonUserControl> ().enabled) {
-			// A new counter starts on every qualifying entry.
+			// Each qualifying entry replaces the earlier counter.
+			if (quenching != null)
+				StopCoroutine (quenching);
 			quenching = StartCoroutine (OnQuenching ());
 		}
 	}
@@ -35,9 +37,9 @@ public class TriggerBomb : MonoBehaviour {
 			FireExtinguisherController FE = c.GetComponent<FireExtinguisherController> ();
 			if (FE && FE.enabled) {
 				FE.DisableWater ();
+			}
 			if (quenching != null)
 				StopCoroutine (quenching);
-			}
 		}
 	}
 }

@@ -73,6 +73,7 @@ public class GameTests
         Near(new Vector3(2, 0, 3), Hero.transform.position);
         Assert.All(new[] { "Spawner", "SpawnPoint", "SpawnPoint2" }, n => Assert.Null(Find<MeshRenderer>(n)));
         Assert.Equal(2, changes);
+        Assert.Equal(0, StaticParams.GetCharID());
     }
 
     [Fact]
@@ -87,6 +88,7 @@ public class GameTests
         Assert.Equal("Soldier", Hero.name);
         Assert.Equal("Soldier", SelectCharacter.Instance.CurrentCharacter);
         Near(new Vector3(10, 0, 5), Hero.transform.position);
+        Assert.Equal(1, StaticParams.GetCharID());
     }
 
     [Fact]
@@ -296,6 +298,15 @@ public class GameTests
         Engine.Step(0.02f);
         Assert.True(weapons[0].activeSelf);
         Assert.False(weapons[1].activeSelf);
+
+        // A swap while the gun lives leaves the new character's weapon alone.
+        gun = Object.Instantiate(Resources.Load<EnablesSuperGun>("SuperGun"));
+        Engine.Step(0.02f);
+        Object.Instantiate(Resources.Load<NewCharacter>("Portal"));
+        Engine.Step(0.02f);
+        Object.Destroy(gun.gameObject);
+        Engine.Step(0.02f);
+        Assert.True(CharParameters.inst.tpc.weapons[0].activeSelf);
     }
 
     [Fact]
@@ -339,6 +350,7 @@ public class GameTests
         var quest = GameObject.Find("BombQuest");
         var water = CharParameters.inst.GetComponent<FireExtinguisherController>().water;
         Touch("Bomb");
+        Touch("Bomb");
         Engine.Step(1);
         Engine.Step(1);
         Assert.Equal("6 %", quest.GetComponent<Text>().text);
@@ -348,8 +360,16 @@ public class GameTests
         Assert.False(water.activeSelf);
         Assert.Equal("6 %", quest.GetComponent<Text>().text);
 
+        // Leaving without an enabled extinguisher stops the count too.
         Touch("Bomb");
-        for (int i = 0; i < 31; i++)
+        Engine.Step(1);
+        CharParameters.inst.GetComponent<FireExtinguisherController>().enabled = false;
+        Touch("Bomb", "OnTriggerExit");
+        Engine.Step(3);
+        Assert.Equal("9 %", quest.GetComponent<Text>().text);
+
+        Touch("Bomb");
+        for (int i = 0; i < 30; i++)
             Engine.Step(1);
         Assert.Equal("99 %", quest.GetComponent<Text>().text);
         Assert.True(quest.activeSelf);
