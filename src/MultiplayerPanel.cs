@@ -48,8 +48,7 @@ public class MultiplayerPanel : MonoBehaviour
             {
                 // Instantiate runs Awake at once, which sets Instance and canvas before SetToFront
                 // below.
-                MultiplayerPanel newInstance = Instantiate(prefab);
-                Instance = newInstance;
+                Instance = Instantiate(prefab);
             }
             else
             {
