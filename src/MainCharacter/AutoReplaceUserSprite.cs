@@ -25,7 +25,7 @@ namespace MainCharacter
             "Заполните список спрайтов которыми будет заменятся выже указанный спрайт. Будет взят спрайт соответствующий выбранному персонажу номер которого указан в сохраняемой переменной selectedCharacterIDKey")]
         private int charId = -1;
 
-        private List<Component> changedComponents = new List<Component>();
+        private List<UnityEngine.UI.Image> changedComponents = new List<UnityEngine.UI.Image>();
 
         private void Start()
         {
@@ -75,7 +75,7 @@ namespace MainCharacter
             foreach (var component in changedComponents)
             {
                 if (component != null)
-                    (component as UnityEngine.UI.Image).sprite = charsprite;
+                    component.sprite = charsprite;
             }
         }
 
