@@ -5,10 +5,10 @@ using UnityStandardAssets.Characters.ThirdPerson;
 public class LifeIndicator : MonoBehaviour {
 
 	CharLife cl;
-	Image rt;
+	Image bar;
 
 	void Awake () {
-		rt = GetComponent<Image>();
+		bar = GetComponent<Image>();
 		InvokeRepeating ("Work",0f,0.1f);
 		ChangeCharacter.ChangeChar += ChangeCharacter_ChangeChar;
 	}
@@ -25,11 +25,11 @@ public class LifeIndicator : MonoBehaviour {
 	void Work () {
 		if (cl != null) {
 			// Max_health is scaled by 100, so Max_health 2 and lifes 100 give a half-filled bar.
-			rt.fillAmount = cl.lifes / (CharParameters.inst.Max_health * 100f);
+			bar.fillAmount = cl.lifes / (CharParameters.inst.Max_health * 100f);
 		} else {
-			foreach (ThirdPersonUserControl i in FindObjectsOfType<ThirdPersonUserControl>()) {
-				if (i != null && i.enabled) {
-					cl = i.GetComponent <CharLife>(); 
+			foreach (ThirdPersonUserControl usrCtrl in FindObjectsOfType<ThirdPersonUserControl>()) {
+				if (usrCtrl != null && usrCtrl.enabled) {
+					cl = usrCtrl.GetComponent <CharLife>(); 
 				}
 			}
 		}

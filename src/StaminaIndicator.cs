@@ -5,11 +5,11 @@ using UnityStandardAssets.Characters.ThirdPerson;
 
 public class StaminaIndicator : MonoBehaviour {
 	
-	ThirdPersonCharacter cl;
-	Image rt;
+	ThirdPersonCharacter tpc;
+	Image bar;
 	
 	void Awake () {
-		rt = GetComponent<Image>();
+		bar = GetComponent<Image>();
 		InvokeRepeating ("Work",0f,0.1f);
 		ChangeCharacter.ChangeChar += ChangeCharacter_ChangeChar;
 	}
@@ -20,19 +20,19 @@ public class StaminaIndicator : MonoBehaviour {
 
 	void ChangeCharacter_ChangeChar ()
 	{
-		cl = null;
+		tpc = null;
 	}
 
 
 	void Work () {
-		if (cl != null) {
-			rt.fillAmount = cl.staminaParam / cl.staminaMaxParam;
+		if (tpc != null) {
+			bar.fillAmount = tpc.staminaParam / tpc.staminaMaxParam;
 		} else {
 			// The bar keeps its last fill until an enabled controller is found; with several
 			// enabled, the last one wins.
-			foreach (ThirdPersonUserControl i in FindObjectsOfType<ThirdPersonUserControl>()) {
-				if (i != null && i.enabled) {
-					cl = i.GetComponent <ThirdPersonCharacter>(); 
+			foreach (ThirdPersonUserControl usrCtrl in FindObjectsOfType<ThirdPersonUserControl>()) {
+				if (usrCtrl != null && usrCtrl.enabled) {
+					tpc = usrCtrl.GetComponent <ThirdPersonCharacter>(); 
 				}
 			}
 		}
